@@ -1,0 +1,25 @@
+// Stand-in for the engine's ParticleSystem (UnityEngine): counts the particles it gives off, by Emit
+// and, while playing, by its emission rate.
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+        float pending;
+
+        public float emissionRate;
+        public bool isPlaying { get; private set; }
+        public int particleCount { get; private set; }
+
+        public void Emit(int count) => particleCount += count;
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+
+        internal void Advance(float dt)
+        {
+            if (!isPlaying) return;
+            pending += emissionRate * dt;
+            particleCount += (int)pending;
+            pending -= (int)pending;
+        }
+    }
+}
