@@ -54,6 +54,7 @@ static class Scenes
         GameObject ui_2 = Make("ui_2");
         var cars = Chooser(Make("Container", ui_2), "Car0", "Car1", "Car2");
         foreach (Transform car in cars.view.transform) Make("lock", car.gameObject);
+        cars.view.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
         cars.bar.gameObject.Box(10, 1, 1);
         ui_2.With<UIBG>();
         GameObject ui_3 = Make("ui_3");
@@ -87,6 +88,7 @@ static class Scenes
         scroll.TopPoint = 0f;
         scroll.DownPoint = 300f;
         scroll.nguicam = nguiCam;
+        helpContainer.SetActive(false);
 
         UIManager ui = Make("UIManager").With<UIManager>();
         ui.carNStand = Make("carNStand").transform;

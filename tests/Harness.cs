@@ -34,6 +34,15 @@ public sealed class Game
     public string Label(string name) =>
         Run("show").Where(l => l.StartsWith("label " + name + ": ")).Select(l => l.Substring(name.Length + 8)).FirstOrDefault();
 
+    /// <summary>The prefs as the run writes them to their file when it ends.</summary>
+    public Dictionary<string, string> SavedPrefs()
+    {
+        UnityEngine.EngineHost.Finish();
+        return File.ReadAllLines(Prefs).Select(l => l.Split(' ')).ToDictionary(p => p[0], p => p[2]);
+    }
+
+    public bool Active(string name) => Run("where " + name).Single().EndsWith(" active");
+
     public float[] Where(string name)
     {
         string[] w = Run("where " + name).Single().Split(' ');
