@@ -94,7 +94,7 @@ static class GameScene
 
     static GameObject PlayerCar(string name, float first, float second, float third, float fourth)
     {
-        GameObject car = Make(name, null, "PlayerCar").At(13, 0, 0);
+        GameObject car = Make(name, null, "PlayerCar").At(0, 0, 0);
         car.With<Renderer>();
         car.Box(2.5f, 2, 5);
         car.With<Rigidbody>();

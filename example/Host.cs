@@ -143,8 +143,7 @@ public class Host
             foreach (Text t in go.GetComponents<Text>()) output.WriteLine($"label {go.name}: {t.text}");
         }
         foreach (string drawn in EngineHost.Drawn) output.WriteLine("gui " + drawn);
-        foreach (GameObject go in EngineHost.Objects.Where(g => g.activeInHierarchy))
-            foreach (AudioSource a in go.GetComponents<AudioSource>().Where(a => a.isPlaying))
-                output.WriteLine($"audio {go.name}: {a.clip.name} volume {Num(a.volume)}");
+        foreach (AudioSource a in EngineHost.Sounding)
+            output.WriteLine($"audio {a.gameObject.name}: {a.clip.name} volume {Num(a.volume)}");
     }
 }

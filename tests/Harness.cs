@@ -41,6 +41,10 @@ public sealed class Game
         return File.ReadAllLines(Prefs).Select(l => l.Split(' ')).ToDictionary(p => p[0], p => p[2]);
     }
 
+    /// <summary>The scene's object of that name, else the first of that tag.</summary>
+    public static UnityEngine.GameObject Obj(string name) =>
+        UnityEngine.EngineHost.Objects.FirstOrDefault(o => o.name == name) ?? UnityEngine.EngineHost.Objects.FirstOrDefault(o => o.tag == name);
+
     public bool Active(string name) => Run("where " + name).Single().EndsWith(" active");
 
     public float[] Where(string name)

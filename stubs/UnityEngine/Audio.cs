@@ -20,6 +20,9 @@ namespace UnityEngine
 
         public bool isPlaying => playing;
 
+        /// <summary>Playing and past its delay, so it is heard.</summary>
+        internal bool audible => playing && enabled && delay <= 0f;
+
         public void Play() => PlayDelayed(0f);
 
         /// <summary>Counts as playing at once; the clip starts after the delay.</summary>

@@ -98,6 +98,10 @@ namespace UnityEngine
         /// <summary>What OnGUI drew in the last frame.</summary>
         public static IEnumerable<string> Drawn => Engine.guiShown;
 
+        /// <summary>The sources that are heard: playing, past their delay, on active objects.</summary>
+        public static IEnumerable<AudioSource> Sounding =>
+            Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.audible).ToArray();
+
         public static Vector3 ScreenPoint(GameObject go) => Camera.main.WorldToScreenPoint(go.transform.position);
 
         /// <summary>Calls the method on the first script of the object that has it; false when none has it.</summary>

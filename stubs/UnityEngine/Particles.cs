@@ -7,7 +7,8 @@ namespace UnityEngine
         float pending;
 
         public float emissionRate;
-        public bool isPlaying { get; private set; }
+        /// <summary>A system plays from the start, as one set to play on awake.</summary>
+        public bool isPlaying { get; private set; } = true;
         public int particleCount { get; private set; }
 
         public void Emit(int count) => particleCount += count;
