@@ -185,7 +185,7 @@ static class Scenes
         flames.With<ParticleSystem>();
         flames.Box(2, 2, 2);
         flames.With<FireCollisionForwardScript>().CollisionHandler = new FireHitReporter();
-        GameObject ball = Make("Ball").At(0, 1, 10);
+        GameObject ball = Make("Ball").At(0, 1, 5);
         ball.Box(1, 1, 1);
         ball.With<Rigidbody>().velocity = new Vector3(0, 0, -5);
     }

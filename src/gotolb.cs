@@ -12,7 +12,7 @@ public class gotolb : MonoBehaviour {
 	/// </summary>
 	public void OnLeaderBoardClick()
 	{
-		GoogleService.ShowLeaderBoard("LEADERBOARD_ID_PLACEHOLDER");
+		GoogleService.ShowLeaderBoard("YOUR_LEADERBOARD_ID");
 
 		print ("111");
 	}

@@ -54,14 +54,14 @@ namespace GooglePlayGames
         public void ShowLeaderboardUI(string board)
         {
             if (user.authenticated && bestScores.TryGetValue(board, out long best))
-                Debug.Log($"leaderboard {board}: {best}");
+                EngineHost.Print($"leaderboard {board}: {best}");
         }
 
         public void ShowAchievementsUI()
         {
             if (!user.authenticated) return;
             foreach (var a in achievements)
-                Debug.Log($"achievement {a.Key}: {a.Value.ToString(CultureInfo.InvariantCulture)}");
+                EngineHost.Print($"achievement {a.Key}: {a.Value.ToString(CultureInfo.InvariantCulture)}");
         }
     }
 }
