@@ -136,7 +136,7 @@ static class GameScene
         return Prefab(car);
     }
 
-    static GameObject Vehicle(string name, float speed, bool crossing = false)
+    static GameObject Vehicle(string name, float speed)
     {
         GameObject v = Make(name, null, "Vehicle");
         v.layer = VehicleLayer;
@@ -164,7 +164,7 @@ static class GameScene
         GameObject crossing = Make("Crossing", null, "Crossing");
         crossing.Box(80, 1, 80).center = new Vector3(0, -2, 0);
         crossing.With<RoadScrolling>();
-        GameObject[] crossers = { Vehicle("CrossingCar", 2f, true), Vehicle("CrossingVan", 2f, true) };
+        GameObject[] crossers = { Vehicle("CrossingCar", 2f), Vehicle("CrossingVan", 2f) };
         foreach ((string side, float x, float yaw) in new[] { ("CrossingLeft", -45f, 90f), ("CrossingRight", 45f, 270f) })
         {
             GameObject spawner = Make("Lane1Crossing", Make(side, crossing).At(x, 0, 0));

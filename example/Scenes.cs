@@ -12,6 +12,7 @@ static class Scenes
     {
         Make("DontDestroy").With<DontDestroy>();
         Make("vGPGS_LoginScript").With<vGPGS_LoginScript>().DebugPlayServices = true;
+        Make("GoogleService").With<GoogleService>();
         SlpashScript splash = Make("SlpashScript").With<SlpashScript>();
         splash.tex = new[] { Named<Texture2D>("splash1"), Named<Texture2D>("splash2") };
         splash.faderSpeed = 1f;

@@ -101,13 +101,17 @@ namespace UnityEngine
         internal static void AwakeTree(GameObject root)
         {
             if (loading || !root.inScene || !root.activeInHierarchy) return;
-            foreach (GameObject go in Subtree(root).ToArray())
-                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
-                    if (!mb.awoken && !mb.destroyed && go.activeInHierarchy)
-                    {
-                        mb.awoken = true;
-                        Call(mb, "Awake");
-                    }
+            foreach (GameObject go in Subtree(root).ToArray()) Awake(go);
+        }
+
+        static void Awake(GameObject go)
+        {
+            foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
+                if (!mb.awoken && !mb.destroyed && go.inScene && go.activeInHierarchy)
+                {
+                    mb.awoken = true;
+                    Call(mb, "Awake");
+                }
         }
 
         internal static IEnumerable<GameObject> Subtree(GameObject root)
@@ -208,7 +212,7 @@ namespace UnityEngine
             try { scenes[index].build(); }
             finally { loading = false; }
             GameObject[] built = objects.Skip(first).ToArray();
-            foreach (GameObject go in built) AwakeTree(go);
+            foreach (GameObject go in built) Awake(go);
             foreach (Animator a in built.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.GetComponents<Animator>()))
                 if (a.startClip != null) a.Play(a.startClip);
             ProcessDestroys();
