@@ -21,10 +21,10 @@ public class Host
     /// <summary>Set by a scene that watches its own screens; run after every frame and tap.</summary>
     public static Action AfterStep;
 
-    public Host(TextWriter output, string prefsFile, int seed = 1)
+    public Host(TextWriter output, string prefsFile)
     {
         this.output = output;
-        EngineHost.Boot(output, prefsFile, seed, typeof(UIManager).Assembly);
+        EngineHost.Boot(output, prefsFile, 1, typeof(UIManager).Assembly);
         AfterStep = null;
         EngineHost.SetBundleIdentifier("com.example.trafficdriving");
         Device("editor");
@@ -121,8 +121,8 @@ public class Host
 
     void Tap(string name, string method)
     {
-        GameObject go = EngineHost.Objects.FirstOrDefault(g => g.name == name && g.GetComponents<MonoBehaviour>().Length > 0 && EngineHost.Call(g, method));
-        if (go == null) output.WriteLine($"no {method} on {name}");
+        if (!EngineHost.Objects.Where(g => g.name == name).Any(g => EngineHost.Call(g, method)))
+            output.WriteLine($"no {method} on {name}");
         AfterStep?.Invoke();
     }
 
