@@ -19,15 +19,6 @@ public class DrivingTests
 
     static Transform Car => Obj(PlayerCar).transform;
 
-    /// <summary>A vehicle of the lane's own prefabs, put on the road by the test.</summary>
-    static GameObject Traffic(string prefab, string lane, float x, float z)
-    {
-        Lane3VehiclesController spawner = Obj("Lane3").GetComponent<Lane3VehiclesController>();
-        GameObject v = (GameObject)UnityEngine.Object.Instantiate(spawner.vehicles.First(p => p.name == prefab), new Vector3(x, 0, z), Quaternion.identity);
-        v.transform.parent = Obj(lane).transform;
-        return v;
-    }
-
     [Fact]
     public void GameStartsWithTheChosenCarInTheSavedModeAndTheCameraFollows()
     {

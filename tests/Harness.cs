@@ -45,6 +45,15 @@ public sealed class Game
     public static UnityEngine.GameObject Obj(string name) =>
         UnityEngine.EngineHost.Objects.FirstOrDefault(o => o.name == name) ?? UnityEngine.EngineHost.Objects.FirstOrDefault(o => o.tag == name);
 
+    /// <summary>A vehicle of the lanes' own prefabs, put on the road by the test.</summary>
+    public static UnityEngine.GameObject Traffic(string prefab, string lane, float x, float z)
+    {
+        Lane3VehiclesController spawner = Obj("Lane3").GetComponent<Lane3VehiclesController>();
+        var v = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(spawner.vehicles.First(p => p.name == prefab), new UnityEngine.Vector3(x, 0, z), UnityEngine.Quaternion.identity);
+        v.transform.parent = Obj(lane).transform;
+        return v;
+    }
+
     public bool Active(string name) => Run("where " + name).Single().EndsWith(" active");
 
     public float[] Where(string name)

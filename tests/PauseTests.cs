@@ -88,9 +88,7 @@ public class PauseTests
     {
         Game g = new Game(prefs);
         g.Run("load 2", "frames 350");
-        Lane3VehiclesController lane = Obj("Lane3").GetComponent<Lane3VehiclesController>();
-        GameObject truck = (GameObject)Object.Instantiate(lane.vehicles[2], new Vector3(0, 0, 30), Quaternion.identity);
-        truck.transform.parent = lane.transform;
+        Traffic("Truck", "Lane3", 0f, 30f);
         g.Run("frames 200");
         return g;
     }

@@ -16,8 +16,7 @@ public class ServiceTests
         Assert.True(GoogleService.isConnected());
 
         g.Run("load 2", "frames 350");
-        Lane3VehiclesController lane = Obj("Lane3").GetComponent<Lane3VehiclesController>();
-        Object.Instantiate(lane.vehicles[2], new Vector3(0, 0, 30), Quaternion.identity);
+        Traffic("Truck", "Lane3", 0f, 30f);
         g.Run("frames 60");
         long best = (long)ScoreAndDist.totalScore;
         Assert.Contains($"gui label Score Submit Successful {best}", g.Run("show"));
