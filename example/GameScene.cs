@@ -39,7 +39,7 @@ static class GameScene
         InstantiatePlayerCar cars = Make("InstantiatePlayerCar").With<InstantiatePlayerCar>();
         cars.playerCars = new[] { PlayerCar("PlayerCar0", 2f, 3.5f, 5f, 7f), PlayerCar("PlayerCar1", 2.2f, 3.8f, 5.4f, 7.6f), PlayerCar("PlayerCar2", 2.4f, 4f, 5.8f, 8.2f) };
 
-        GameObject roadsBoundary = Make("RoadsBoundary").At(0, 0, -40);
+        GameObject roadsBoundary = Make("RoadsBoundary").At(0, 0, -30);
         roadsBoundary.Box(200, 50, 10, true);
         roadsBoundary.With<Rigidbody>();
         roadsBoundary.With<RoadsBoundaryContoller>().cam = cam;
@@ -146,10 +146,10 @@ static class GameScene
         drive.vehicle_speed = speed;
         drive.screenBoundary = new ScreenBoundary { xMin = -40, xMax = 40 };
         AutoControlVehicleInTraffic auto = v.With<AutoControlVehicleInTraffic>();
-        auto.lane1Boundary = new Lane1Boundary { xMin = -40, xMax = -24.5f };
-        auto.lane2Boundary = new Lane2Boundary { xMin = -24.5f, xMax = 0 };
-        auto.lane3Boundary = new Lane3Boundary { xMin = 0, xMax = 24.6f };
-        auto.lane4Boundary = new Lane4Boundary { xMin = 24.6f, xMax = 40 };
+        auto.lane1Boundary = new Lane1Boundary { xMin = -37, xMax = -32.5f };
+        auto.lane2Boundary = new Lane2Boundary { xMin = -16.5f, xMax = -11 };
+        auto.lane3Boundary = new Lane3Boundary { xMin = 11, xMax = 16.4f };
+        auto.lane4Boundary = new Lane4Boundary { xMin = 32.8f, xMax = 37 };
         v.With<CrossingVehicleController>().enabled = false;
         Make("Plane", v).At(-1.3f, 0.5f, -2.4f).With<Renderer>();
         Make("Plane2", v).At(1.3f, 0.5f, -2.4f).With<Renderer>();
@@ -167,7 +167,7 @@ static class GameScene
         GameObject[] crossers = { Vehicle("CrossingCar", 2f), Vehicle("CrossingVan", 2f) };
         foreach ((string side, float x, float yaw) in new[] { ("CrossingLeft", -45f, 90f), ("CrossingRight", 45f, 270f) })
         {
-            GameObject spawner = Make("Lane1Crossing", Make(side, crossing).At(x, 0, 0));
+            GameObject spawner = Make("Lane1Crossing", Make(side, crossing).At(x, 0, 0)).At(0, 0, 0);
             spawner.transform.localRotation = Quaternion.Euler(0, yaw, 0);
             Lane1Crossing spawn = spawner.With<Lane1Crossing>();
             (spawn.vehicleCount, spawn.vehicles) = (3, crossers);

@@ -186,7 +186,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
             // car is not already turning or hit.
             if (Physics.Raycast(rayBack, out hit, distBack) && hit.transform.tag == "PlayerCar")
             {
-                if (hit.distance > boxCollider.bounds.size.z * 3f && canTurn && !isTurnToLeft && !isTurnToRight && !vehicleControllerScript.isCollidedWithMyCar && ScoreAndDist.total_travelled_dist > 1f)
+                if (hit.distance < boxCollider.bounds.size.z * 3f && canTurn && !isTurnToLeft && !isTurnToRight && !vehicleControllerScript.isCollidedWithMyCar && ScoreAndDist.total_travelled_dist > 1f)
                 {
                     if (parentObject.transform.tag != "Lane1")
                     {

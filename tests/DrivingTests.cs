@@ -136,20 +136,29 @@ public class DrivingTests
     public void RoadSegmentsAreAlwaysAheadAndCrossingsComeAndGo()
     {
         Game g = Driving("TimeTrial int 1");
-        bool sawCrossing = false, crossingWent = false, sideCarCrossed = false;
+        bool crossingWent = false, cameToTheMiddle = false;
+        var crossers = new System.Collections.Generic.HashSet<CrossingVehicleController>();
         for (int i = 0; i < 70; i++)
         {
             g.Run("frames 30");
             float[] ends = Enumerable.Range(1, 3).Select(n => Obj("RoadSetUp" + n).GetComponent<Collider>().bounds.max.z).ToArray();
             Assert.Contains(ends, end => end > 300f);
             Assert.Contains(Enumerable.Range(1, 3), n => Obj("RoadSetUp" + n).GetComponent<Collider>().bounds.min.z < 0f || Obj("Crossing(Clone)") != null);
-            GameObject crossing = Obj("Crossing(Clone)");
-            if (crossing != null) sawCrossing = true;
-            else if (sawCrossing) crossingWent = true;
-            if (crossing != null && crossing.GetComponentsInChildren<CrossingVehicleController>().Any(c => Math.Abs(c.transform.position.x) < 30f)) sideCarCrossed = true;
             Assert.DoesNotContain(EngineHost.Objects, o => o.tag == "Vehicle" && o.transform.position.z < -80f && o.transform.parent.name.StartsWith("Lane"));
+            GameObject crossing = Obj("Crossing(Clone)");
+            if (crossing == null)
+            {
+                if (crossers.Count > 0 && !crossingWent) Assert.InRange(GameController.crossingWaitTime, 15f, 19f);
+                crossingWent |= crossers.Count > 0;
+                continue;
+            }
+            foreach (CrossingVehicleController c in crossing.GetComponentsInChildren<CrossingVehicleController>())
+            {
+                if (crossers.Add(c)) Assert.True(Math.Abs(c.transform.position.x) > 30f);
+                else cameToTheMiddle |= Math.Abs(c.transform.position.x) < 5f;
+            }
         }
-        Assert.True(sawCrossing && sideCarCrossed && crossingWent);
+        Assert.True(crossers.Count > 0 && cameToTheMiddle && crossingWent);
     }
 
     [Fact]
@@ -173,14 +182,27 @@ public class DrivingTests
         Game g = Driving();
         g.Run("frames 35");
         GameObject slow = Traffic("Car", "Lane3", 14f, 120f), follower = Traffic("Truck", "Lane3", 14f, 108f);
-        GameObject ahead = Traffic("Car", "Lane4", 34f, 120f), changer = Traffic("Truck", "Lane4", 34f, 108f);
+        GameObject ahead = Traffic("Car", "Lane4", 34f, 160f), changer = Traffic("Truck", "Lane4", 34f, 148f);
         changer.GetComponent<AutoControlVehicleInTraffic>().canTurn = true;
         g.Run("frames 60");
         Assert.Equal(1.8f, follower.GetComponent<VehicleController>().vehicle_speed, 1);
         Assert.True(follower.transform.position.z < slow.transform.position.z - 5f);
         Assert.Equal(("Lane3", "Lane3"), (follower.transform.parent.name, changer.transform.parent.name));
-        Assert.True(changer.transform.position.x < 24.6f);
+        Assert.InRange(changer.transform.position.x, 11f, 16.4f);
         Assert.Equal(2.8f, changer.GetComponent<VehicleController>().vehicle_speed);
+    }
+
+    [Fact]
+    public void ACarWithThePlayerCloseBehindMakesWay()
+    {
+        Game g = Driving();
+        g.Run("frames 35", "key RightArrow 18");
+        do g.Run("frames 60"); while (float.Parse(g.Label("uiLabelDistance").TrimEnd('k', 'm')) <= 3f);
+        float x = g.Where(PlayerCar)[0];
+        GameObject car = Traffic("Car", "Lane3", x, 18f);
+        car.GetComponent<AutoControlVehicleInTraffic>().canTurn = true;
+        g.Run("frames 3");
+        Assert.True(car.transform.position.x < x - 0.5f);
     }
 
     [Fact]
