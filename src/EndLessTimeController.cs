@@ -61,9 +61,8 @@ public class EndLessTimeController : MonoBehaviour {
     }
     public int Way()
     {
-        // Truncating bar.value + 0.2 gives 0 below 0.8 and 1 from 0.8 up, so only the last part of
-        // the bar returns 1.
-        return (int)(bar.value +0.2f);
+        // Rounds the bar value to the index of the nearest step, one step per page.
+        return (int)(bar.value *(bar.numberOfSteps -1) +0.5f);
     }
     IEnumerator wait()
     {

@@ -102,9 +102,9 @@ public class Lane1Crossing : MonoBehaviour {
                     if (gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle)
                     {
                         int temp = Random.Range(0, vehicles.Length);
-                        // vehicles needs at least two entries, or this reroll never ends. The
-                        // check stops the same prefab from appearing twice in a row.
-                        while (temp == index2)
+                        // With two or more entries, the check stops the same prefab from
+                        // appearing twice in a row.
+                        while (temp == index2 && vehicles.Length > 1)
                         {
                             temp = Random.Range(0, vehicles.Length);
                         }
@@ -123,6 +123,7 @@ public class Lane1Crossing : MonoBehaviour {
                         vehicles[index2].GetComponent<CrossingVehicleController>().enabled = false;
                         vehicles[index2].transform.rotation = Quaternion.Euler(0, 0, 0);
                         GameController.isInstantiateCrossingVehicles = false;
+                        gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle = false;
                     }
                 }
                 yield return new WaitForSeconds(spawnWait);

@@ -83,7 +83,7 @@ public class Lane1VehiclesController : MonoBehaviour {
         {
             maxAllowedVehicleOnLane = 3;
         }
-        else if (MyCarController.speed_kmph > 100 && ScoreAndDist.total_travelled_dist > 5 && maxAllowedVehicleOnLane != 4)
+        else if (MyCarController.speed_kmph > 100 && ScoreAndDist.total_travelled_dist > 5)
         { 
             maxAllowedVehicleOnLane = 4;
         }
@@ -130,7 +130,7 @@ public class Lane1VehiclesController : MonoBehaviour {
                     if (GameController.isOneWayMode || (GameController.isTwoWayMode && GameController.isDriveInLeft))
                     {
                         int temp = Random.Range(0, vehicles.Length);
-                        while (temp == index)
+                        while (temp == index && vehicles.Length > 1)
                         {
                             temp = Random.Range(0, vehicles.Length);
                         }
@@ -188,7 +188,7 @@ public class Lane1VehiclesController : MonoBehaviour {
                 if (!MyCarController.isCarCollidedBySides && gameObject.transform.childCount <= maxAllowedVehicleOnLane && isInstantiateVehicle && GameController.isTwoWayMode && !GameController.isDriveInLeft)
                 {
                     int temp = Random.Range(0, vehicles.Length);
-                    while (temp == index2)
+                    while (temp == index2 && vehicles.Length > 1)
                     {
                         temp = Random.Range(0, vehicles.Length);
                     }

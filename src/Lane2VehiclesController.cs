@@ -114,9 +114,9 @@ public class Lane2VehiclesController : MonoBehaviour
                     if (GameController.isOneWayMode || (GameController.isTwoWayMode && GameController.isDriveInLeft))
                     {
 
-                        // Re-rolls so the same prefab is not picked twice in a row.
+                        // With two or more prefabs, re-rolls so the same one is not picked twice in a row.
                         int temp = Random.Range(0, vehicles.Length);
-                        while (temp == index)
+                        while (temp == index && vehicles.Length > 1)
                         {
                             temp = Random.Range(0, vehicles.Length);
                         }
@@ -189,7 +189,7 @@ public class Lane2VehiclesController : MonoBehaviour
                 {
 
                     int temp = Random.Range(0, vehicles.Length);
-                    while (temp == index2)
+                    while (temp == index2 && vehicles.Length > 1)
                     {
                         temp = Random.Range(0, vehicles.Length);
                     }

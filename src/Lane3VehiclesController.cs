@@ -93,9 +93,9 @@ public class Lane3VehiclesController : MonoBehaviour {
                     if (GameController.isOneWayMode || (GameController.isTwoWayMode && !GameController.isDriveInLeft)) {
                         int temp = Random.Range (0, vehicles.Length);
 
-                        // Rerolls so the same prefab never comes twice in a row. vehicles needs at
-                        // least two entries, or this loop cannot exit.
-                        while (temp == index) {
+                        // Rerolls so the same prefab never comes twice in a row, when vehicles has
+                        // at least two entries.
+                        while (temp == index && vehicles.Length > 1) {
                             temp = Random.Range (0, vehicles.Length);
                         }
 
@@ -160,7 +160,7 @@ public class Lane3VehiclesController : MonoBehaviour {
                     if (GameController.isTwoWayMode && GameController.isDriveInLeft) {
                         int temp = Random.Range (0, vehicles.Length);
 
-                        while (temp == index2) {
+                        while (temp == index2 && vehicles.Length > 1) {
                             temp = Random.Range (0, vehicles.Length);
                         }
 

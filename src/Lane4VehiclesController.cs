@@ -73,8 +73,8 @@ public class Lane4VehiclesController : MonoBehaviour {
                     if (GameController.isOneWayMode || (GameController.isTwoWayMode && !GameController.isDriveInLeft)) {
                         int temp = Random.Range (0, vehicles.Length);
 
-                        // vehicles needs at least two prefabs, or this reroll never ends.
-                        while (temp == index) {
+                        // With a single prefab there is nothing to reroll to.
+                        while (temp == index && vehicles.Length > 1) {
                             temp = Random.Range (0, vehicles.Length);
                         }
 
@@ -145,7 +145,7 @@ public class Lane4VehiclesController : MonoBehaviour {
                 if (!MyCarController.isCarCollidedBySides && gameObject.transform.childCount <= maxAllowedVehicleOnLane && isInstantiateVehicle && GameController.isTwoWayMode && GameController.isDriveInLeft) {
                     int temp = Random.Range (0, vehicles.Length);
 
-                    while (temp == index2) {
+                    while (temp == index2 && vehicles.Length > 1) {
                         temp = Random.Range (0, vehicles.Length);
                     }
 

@@ -136,9 +136,9 @@ public class MultiTouches: MonoBehaviour
                 foreach (Touch touch in Input.touches)
                 {
                     Ray ray = Camera.main.ScreenPointToRay(touch.position);
-                    // The third argument is a layer mask, so only colliders on touchInputMask
-                    // layers can be hit by a touch ray.
-                    if (Physics.Raycast(ray, out hit1, touchInputMask))
+                    // The fourth argument is a layer mask, so only colliders on touchInputMask
+                    // layers can be hit by a touch ray, at any distance.
+                    if (Physics.Raycast(ray, out hit1, Mathf.Infinity, touchInputMask))
                     {
                         // In accelerometer mode the Left and Right buttons are ignored; only the
                         // two brake buttons count.

@@ -162,7 +162,7 @@ public class MyCarController : MonoBehaviour
                     }
                     else if (current_speed < second_gear_speed_limit)
                     {
-                        time_duration_of_running = 1f;
+                        time_duration_of_running = 2.01f;
 
                         isGearUp1 = false;
                         isGearUp2 = true;
@@ -171,8 +171,8 @@ public class MyCarController : MonoBehaviour
                     }
                     else if (current_speed < third_gear_speed_limit)
                     {
-                        // 6.01 and 11.01 sit just past the 6 and 12 boundaries, avoiding the exact
-                        // values where no band below matches.
+                        // 2.01, 6.01 and 12.01 sit just past the 2, 6 and 12 boundaries, avoiding the
+                        // exact values where no band below matches.
                         time_duration_of_running = 6.01f;
 
 
@@ -183,7 +183,7 @@ public class MyCarController : MonoBehaviour
                     }
                     else if (current_speed < fourth_gear_speed_limit)
                     {
-                        time_duration_of_running = 11.01f;
+                        time_duration_of_running = 12.01f;
 
 
                         isGearUp1 = false;

@@ -12,10 +12,9 @@ public class PauseUI : MonoBehaviour
 
 	void Awake()
 	{
-		// FirstTime2 is set to 0 just before being read, so the check below always passes and the
-		// tilt switch is re-evaluated on every load.
-		PlayerPrefs.SetInt("FirstTime2", 0);
-		if(PlayerPrefs.GetInt("FirstTime2") != 9)
+		// The tilt switch is set up on the first load only, so a later choice is kept; without an
+		// accelerometer it is turned off and locked on every load.
+		if(PlayerPrefs.GetInt("FirstTime2") != 9 || !SystemInfo.supportsAccelerometer)
 		{
 			PlayerPrefs.SetInt("FirstTime2", 9);
 			if (!SystemInfo.supportsAccelerometer)

@@ -142,6 +142,7 @@ public class PauseUIManager : MonoBehaviour
 		if (GameController.isTouchEnable)
 		{
 			isMainMenuPressed = true;
+			GameController.isTouchEnable = false;
 			triggersBegin();
 		}
 	}

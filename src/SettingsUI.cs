@@ -63,6 +63,7 @@ public class SettingsUI : MonoBehaviour
     {
         transform.GetChild(0).GetChild(1).transform.localPosition = Vector3.SmoothDamp(transform.GetChild(0).GetChild(1).transform.localPosition, pos0, ref v0, 0.05f);
         transform.GetChild(1).GetChild(1).transform.localPosition = Vector3.SmoothDamp(transform.GetChild(1).GetChild(1).transform.localPosition, pos1, ref v1, 0.05f);
+        transform.GetChild(2).GetChild(1).transform.localPosition = Vector3.SmoothDamp(transform.GetChild(2).GetChild(1).transform.localPosition, pos2, ref v2, 0.05f);
         transform.GetChild(3).GetChild(1).transform.localPosition = Vector3.SmoothDamp(transform.GetChild(3).GetChild(1).transform.localPosition, pos3, ref v3, 0.05f);
 
     }

@@ -36,10 +36,10 @@ public class SlpashScript : MonoBehaviour {
     void OnGUI()
     {
         if(splash != null){
-            // Alpha follows fader, 0 to 1. The tint is black, so the image is drawn darkened.
-            GUI.color = new Color(0,0,0,fader);
+            // Alpha follows fader, 0 to 1. The tint is white, so the image keeps its own colours.
+            GUI.color = new Color(1,1,1,fader);
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), splash);
-            GUI.color = new Color(0,0,0,1);
+            GUI.color = new Color(1,1,1,1);
         }
     }
 	

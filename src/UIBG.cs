@@ -37,8 +37,7 @@ public class UIBG : MonoBehaviour
 
     public int Way()
     {
-        // Rounds the bar value to an index. It gives 0 below 0.8 and 1 from 0.8 up, so only two
-        // routes can be told apart.
-        return (int)(bar.value + 0.2f);
+        // Rounds the bar value to the index of the nearest step, one step per route.
+        return (int)(bar.value * (bar.numberOfSteps - 1) + 0.5f);
     }
 }

@@ -122,8 +122,8 @@ public class VehicleController : MonoBehaviour {
 			isStopNow = false;
 		}
 		
-		// count reaches 2 on the second collided frame, which requests the stop. dir stays 0
-		// unless set by a front hit, and then no turn happens.
+		// count reaches 2 on the second collided frame, which requests the stop. dir is set only
+		// by a front hit; after a side hit it stays 0 and no turn happens.
 		if (isCollidedWithMyCar && !isStopNow && !isStopped)
 		{
 			if (count < 2)
@@ -264,11 +264,13 @@ public class VehicleController : MonoBehaviour {
 			{
 				canIndicate = true;
 
-				// A same-direction vehicle hit at or under the second-gear limit is knocked aside.
+				// A same-direction vehicle hit at or under the second-gear limit is knocked aside;
+				// a hit that no side of the player car made is a hit from its front.
 				// Otherwise it claims the static destroy flag, which only one vehicle can hold.
 				if(!isRotated && !isCrossingVehicle && !isCollidedWithMyCar && MyCarController.second_gear_speed_limit2 >= MyCarController.current_speed && !MyCarController.isDestroyPlayerCar)
 				{
 					isCollidedWithMyCar = true;
+					isCarCollidedFromFront = !isCarCollidedWithLeft && !isCarCollidedWithRight && !isCarCollidedFromBack;
 				}
 				// vehicle directly touched player car from the back
 				else if(!isCarCollidedFromBack && !MyCarController.isDestroyPlayerCar && !isThisVehicleDestroyPlayerCar)

@@ -112,6 +112,8 @@ public class DrivingTests
         Assert.Contains(g.Run("touch Brake 5", "show"), l => l.StartsWith("audio Brake: sounds/brake"));
         g.Run("touch Brake 35");
         Assert.True(Speed(g) < before - 20);
+        g.Run("load 2", "frames 20");
+        Assert.Equal((true, false), (g.Active("Left"), g.Active("NavigationTilt")));
     }
 
     [Fact]
@@ -162,6 +164,18 @@ public class DrivingTests
     }
 
     [Fact]
+    public void ACrossingSendsOneCarAcrossAndNoMoreOnceItIsGone()
+    {
+        Game g = Driving();
+        CrossingVehicleController car = null;
+        while (car == null) car = g.Run("frames 15").Length >= 0 ? Obj("Crossing(Clone)")?.GetComponentsInChildren<CrossingVehicleController>().FirstOrDefault() : null;
+        GameObject crossing = Obj("Crossing(Clone)");
+        UnityEngine.Object.Destroy(car.gameObject);
+        g.Run("frames 80");
+        Assert.Empty(crossing.GetComponentsInChildren<CrossingVehicleController>());
+    }
+
+    [Fact]
     public void OneWayTrafficStaysWithinTheLaneCapsAndAllFacesForward()
     {
         Game g = Driving();
@@ -174,6 +188,19 @@ public class DrivingTests
             most = Math.Max(most, int.Parse(g.Run("count Vehicle").Single().Split(' ')[2]));
         }
         Assert.True(most >= 6);
+    }
+
+    [Fact]
+    public void ALaneWithASinglePrefabStillGetsTrafficOneWayAndTwoWay()
+    {
+        foreach (string[] prefs in new[] { new string[0], new[] { "way int 1", "Driving int 1" } })
+        {
+            Game g = Driving(prefs);
+            Lane2VehiclesController lane2 = Obj("Lane2").GetComponent<Lane2VehiclesController>();
+            lane2.vehicles = lane2.vehicles.Take(1).ToArray();
+            Assert.True(System.Threading.Tasks.Task.Run(() => g.Run("frames 300")).Wait(TimeSpan.FromSeconds(60)));
+            Assert.True(Obj("Lane2").transform.childCount > 0);
+        }
     }
 
     [Fact]
@@ -210,8 +237,8 @@ public class DrivingTests
     {
         Game g = Driving("SoundCount int 1");
         g.Run("frames 40");
-        GameObject other = Traffic("Car", "Lane3", 2.3f, 0f);
-        Assert.Contains("audio GameObject: sounds/sidehit volume 1", g.Run("frames 2", "show"));
+        GameObject other = Traffic("Car", "Lane3", 3.3f, 0f);
+        Assert.Contains("audio GameObject: sounds/sidehit volume 1", g.Run("key RightArrow 6", "show"));
         Assert.True(MyCarController.isCarCollidedBySides);
         float x = other.transform.position.x;
         g.Run("frames 10");
@@ -220,6 +247,17 @@ public class DrivingTests
         Assert.True(other == null);
         Assert.False(MyCarController.isCarCollidedBySides);
         Assert.False(g.Active("transparentPlane"));
+    }
+
+    [Fact]
+    public void ASlowHitFromBehindPushesTheCarAheadToOneSide()
+    {
+        Game g = Driving();
+        g.Run("frames 40");
+        GameObject other = Traffic("Car", "Lane3", 0f, 4.9f);
+        g.Run("frames 10");
+        Assert.True(Math.Abs(other.transform.position.x) > 0.5f);
+        Assert.False(MyCarController.isDestroyPlayerCar);
     }
 
     [Fact]
