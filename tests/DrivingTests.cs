@@ -191,14 +191,15 @@ public class DrivingTests
     }
 
     [Fact]
-    public void ALaneWithASinglePrefabStillGetsTrafficOneWayAndTwoWay()
+    public async System.Threading.Tasks.Task ALaneWithASinglePrefabStillGetsTrafficOneWayAndTwoWay()
     {
         foreach (string[] prefs in new[] { new string[0], new[] { "way int 1", "Driving int 1" } })
         {
             Game g = Driving(prefs);
             Lane2VehiclesController lane2 = Obj("Lane2").GetComponent<Lane2VehiclesController>();
             lane2.vehicles = lane2.vehicles.Take(1).ToArray();
-            Assert.True(System.Threading.Tasks.Task.Run(() => g.Run("frames 300")).Wait(TimeSpan.FromSeconds(60)));
+            var run = System.Threading.Tasks.Task.Run(() => g.Run("frames 300"));
+            Assert.Same(run, await System.Threading.Tasks.Task.WhenAny(run, System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(60))));
             Assert.True(Obj("Lane2").transform.childCount > 0);
         }
     }
