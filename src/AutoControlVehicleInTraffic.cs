@@ -64,7 +64,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
         willCheckForClosePassing = true;
         // This caches the lane the car started in. It is later compared with transform.parent to
         // tell that a lane change has finished.
-        parentObject = GetComponent<AutoControlVehicleInTraffic> ().gameObject.transform.parent.gameObject;
+        parentObject = transform.parent.gameObject;
         original_speed = GetComponent<VehicleController>().vehicle_speed;
         isAtGenerationPoint = false;
         boxCollider = GetComponent<Collider>();
@@ -422,7 +422,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                 // false until something else sets it again.
                 if (hit.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isTurnToLeft || hit.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isTurnToRight)
                 {
-                    gameObject.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().canTurn = false;
+                    canTurn = false;
                 }
             }
             else if (Physics.Raycast (ray2, out hit, dist, layerMask) && hit.transform.tag == "Vehicle" && !vehicleControllerScript.isCollidedWithMyCar)
@@ -449,7 +449,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                 }
                 if (hit.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isTurnToLeft || hit.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isTurnToRight)
                 {
-                   gameObject.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().canTurn = false;
+                   canTurn = false;
                 }
             }
             else if (Physics.Raycast (ray3, out hit, dist,layerMask) && hit.transform.tag == "Vehicle" && !vehicleControllerScript.isCollidedWithMyCar)
@@ -476,7 +476,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                 }
                 if (hit.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isTurnToLeft || hit.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isTurnToRight)
                 {
-                    gameObject.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().canTurn = false;
+                    canTurn = false;
                 }
             }
             // Cars not allowed to turn, and cars inside a generation zone, lose any pending lane

@@ -102,10 +102,7 @@ public class GoogleService : MonoBehaviour
     /// </summary>
     public static bool isConnected()
     {
-        bool isLogin = vGPGS_LoginScript.isConnected;
-
-
-        return isLogin;
+        return vGPGS_LoginScript.isConnected;
     }
 
     public static void DebugRefresh()

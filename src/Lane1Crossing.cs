@@ -42,12 +42,12 @@ public class Lane1Crossing : MonoBehaviour {
             GameController.crossingVehicleDecider = Random.Range(0, 2);
             if (transform.parent.name == "CrossingLeft" && GameController.crossingVehicleDecider ==0 )
             {
-                gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle = true;
+                isInstantiateVehicle = true;
                 GameController.isInstantiateCrossingVehicles = false;
             }
             if (transform.parent.name == "CrossingRight" && GameController.crossingVehicleDecider == 1)
             {
-                gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle = true;
+                isInstantiateVehicle = true;
                 GameController.isInstantiateCrossingVehicles = false;
             }
 
@@ -62,11 +62,11 @@ public class Lane1Crossing : MonoBehaviour {
             {
                 if (transform.parent.name == "CrossingLeft")
                 {
-                    gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle = false;
+                    isInstantiateVehicle = false;
                 }
                 if (transform.parent.name == "CrossingRight")
                 {
-                    gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle = true;
+                    isInstantiateVehicle = true;
                 }
             }
 
@@ -75,12 +75,12 @@ public class Lane1Crossing : MonoBehaviour {
                 if (transform.parent.name == "CrossingLeft")
                 {
                     GameController.isInstantiateCrossingVehicles = false;
-                    gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle = true;
+                    isInstantiateVehicle = true;
                 }
                 if (transform.parent.name == "CrossingRight")
                 {
                     GameController.isInstantiateCrossingVehicles = false;
-                    gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle = false;
+                    isInstantiateVehicle = false;
                 }
             }
 
@@ -99,7 +99,7 @@ public class Lane1Crossing : MonoBehaviour {
                 // No spawn happens while braking.
                 if (!MyCarController.isBrakePressed && gameObject.transform.childCount <=0)
                 {
-                    if (gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle)
+                    if (isInstantiateVehicle)
                     {
                         int temp = Random.Range(0, vehicles.Length);
                         // With two or more entries, the check stops the same prefab from
@@ -123,7 +123,7 @@ public class Lane1Crossing : MonoBehaviour {
                         vehicles[index2].GetComponent<CrossingVehicleController>().enabled = false;
                         vehicles[index2].transform.rotation = Quaternion.Euler(0, 0, 0);
                         GameController.isInstantiateCrossingVehicles = false;
-                        gameObject.GetComponent<Lane1Crossing>().isInstantiateVehicle = false;
+                        isInstantiateVehicle = false;
                     }
                 }
                 yield return new WaitForSeconds(spawnWait);

@@ -327,7 +327,7 @@ public class MultiTouches: MonoBehaviour
 
         // Multiplied by deltaTime, so this base velocity depends on frame time; 260 units below
         // third gear, 220 above.
-        Vector3 move = new Vector3(-leftMoveSpeed * 1f * Time.deltaTime, 0, 0);
+        Vector3 move = new Vector3(-leftMoveSpeed * Time.deltaTime, 0, 0);
 
         // Lerp's t is clamped to 1, so the speed factor grows from current_speed to twice it over
         // the first second of holding; e.g. after 0.5 s at speed 10 the factor is 15.
@@ -340,7 +340,7 @@ public class MultiTouches: MonoBehaviour
             {
                 // Yaw left is written as 360 minus the angle; below third gear it scales with
                 // speed over (third limit - 3), which needs third_gear_speed_limit above 3.
-                target = Quaternion.Euler(transform.eulerAngles.x * 0, (360 - 8 * MyCarController.current_speed / (third_gear_speed_limit - 3)), transform.eulerAngles.z *0);
+                target = Quaternion.Euler(0, (360 - 8 * MyCarController.current_speed / (third_gear_speed_limit - 3)), 0);
             }
             else
             {
@@ -401,7 +401,7 @@ public class MultiTouches: MonoBehaviour
             rightMoveSpeed = 230;
         }
 
-        Vector3 move = new Vector3(rightMoveSpeed * 1f * Time.deltaTime, 0, 0);
+        Vector3 move = new Vector3(rightMoveSpeed * Time.deltaTime, 0, 0);
         myCarRigidBody.velocity = move * Mathf.Lerp(MyCarController.current_speed, MyCarController.current_speed * 2f, touchTimeDuration);
 
         if (transform.position.x < screenBoundary2.xMax)
@@ -409,11 +409,11 @@ public class MultiTouches: MonoBehaviour
             isRoadEndsHere = false;
             if (MyCarController.current_speed < third_gear_speed_limit)
             {
-                target = Quaternion.Euler(transform.eulerAngles.x*0, 8 * MyCarController.current_speed / (third_gear_speed_limit - 3), transform.eulerAngles.z*0);
+                target = Quaternion.Euler(0, 8 * MyCarController.current_speed / (third_gear_speed_limit - 3), 0);
             }
             else
             {
-                target = Quaternion.Euler(transform.eulerAngles.x * 0, 11 * MyCarController.current_speed / GetComponent<MyCarController>().fourth_gear_speed_limit, transform.eulerAngles.z *0);
+                target = Quaternion.Euler(0, 11 * MyCarController.current_speed / GetComponent<MyCarController>().fourth_gear_speed_limit, 0);
             }
             // Right turns yaw at half the rotation speed, unlike the left turn, so the two
             // directions don't feel the same.

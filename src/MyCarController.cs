@@ -339,7 +339,7 @@ public class MyCarController : MonoBehaviour
 
         target3 = Quaternion.Euler(-3, upperPartOfMyCar.transform.localEulerAngles.y, 0);
         upperPartOfMyCar.transform.localRotation = Quaternion.Slerp(upperPartOfMyCar.transform.localRotation, target3,
-                                                                    Time.deltaTime * 5f * 1);
+                                                                    Time.deltaTime * 5f);
         if (WaitForSeconds2(0.3f))
         {
             isGearUpNow = false;

@@ -29,7 +29,7 @@ public class RoadScrolling : MonoBehaviour
         {
             thisMaterial = sideTrack[0].GetComponent<Renderer>().material;
             crossingWidth = this.gameObject.GetComponent<Collider>().bounds.size.x;
-            crossing.GetComponent<RoadScrolling>().road = this.gameObject.GetComponent<RoadScrolling>().road;
+            crossing.GetComponent<RoadScrolling>().road = road;
         }
 
         crossingRoad = null;

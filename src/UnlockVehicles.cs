@@ -37,7 +37,7 @@ public class UnlockVehicles : MonoBehaviour
             PlayerPrefs.SetInt("OneTime", 1);
         }
 
-        availableCash.GetComponent<UILabel>().text = "" + ((int)PlayerPrefs.GetFloat("cash"));
+        availableCash.text = "" + ((int)PlayerPrefs.GetFloat("cash"));
 
         // Starts at 1 because car 0 is always owned.
         for (int i = 1; i < totalCars; i++)
@@ -69,7 +69,7 @@ public class UnlockVehicles : MonoBehaviour
             PlayerPrefs.SetFloat("cash", PlayerPrefs.GetFloat("cash") - vehicle_costs[(int)index]);
             // Saved at once so the purchase is kept even if the app closes.
             PlayerPrefs.Save();
-            availableCash.GetComponent<UILabel>().text = "" + ((int)PlayerPrefs.GetFloat("cash"));
+            availableCash.text = "" + ((int)PlayerPrefs.GetFloat("cash"));
             buyNavigation.SetActive(false);
             DontDestroy.canTouch = true;
             next.GetComponent<UISprite>().enabled = true;
