@@ -760,7 +760,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                 {
                     if (transform.eulerAngles.y > 0f)
                     {
-                        transform.eulerAngles = new Vector3 (0f, 0f, 0f);
+                        transform.eulerAngles = Vector3.zero;
                     }
                 }
             }

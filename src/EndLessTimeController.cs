@@ -15,7 +15,7 @@ public class EndLessTimeController : MonoBehaviour {
         // bar position.
         bar.numberOfSteps = transform.FindChild("Scroll View").childCount;
         tweenScale = GetComponent<TweenScale>();
-        pos = new Vector3(0,0,0);
+        pos = Vector3.zero;
 	}
 	
 	// Update is called once per frame
@@ -26,7 +26,7 @@ public class EndLessTimeController : MonoBehaviour {
             StartCoroutine(wait2());
             // The zero vector means "no baseline yet". The scroll view's current position is
             // captured as the reference for drag detection.
-            if (pos == new Vector3(0, 0, 0))
+            if (pos == Vector3.zero)
             {
                 pos = sView.transform.localPosition;
             }
@@ -70,7 +70,7 @@ public class EndLessTimeController : MonoBehaviour {
         if (Mathf.Abs(pos.x - Input.mousePosition.x) > 0.2f)
         {
             print("dragging");
-            pos = new Vector3(0, 0, 0);
+            pos = Vector3.zero;
             isDragging = true;
         }
     }
@@ -85,7 +85,7 @@ public class EndLessTimeController : MonoBehaviour {
         if (sView.transform.localPosition != pos )
         {
             isDragging = true;
-            pos = new Vector3(0,0,0);
+            pos = Vector3.zero;
         }
         else
         {

@@ -121,7 +121,7 @@ public class Lane1Crossing : MonoBehaviour {
                         vehicle.transform.parent = gameObject.transform;
                         vehicles[index2].GetComponent<VehicleController>().enabled = true;
                         vehicles[index2].GetComponent<CrossingVehicleController>().enabled = false;
-                        vehicles[index2].transform.rotation = Quaternion.Euler(0, 0, 0);
+                        vehicles[index2].transform.rotation = Quaternion.identity;
                         GameController.isInstantiateCrossingVehicles = false;
                         isInstantiateVehicle = false;
                     }

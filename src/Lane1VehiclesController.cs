@@ -149,7 +149,7 @@ public class Lane1VehiclesController : MonoBehaviour {
                             }
                         }
 
-                        vehicles[index].transform.rotation = Quaternion.Euler(0, 0, 0);
+                        vehicles[index].transform.rotation = Quaternion.identity;
                         // Lane 1 spans x from -37 to -32.5.
                         Vector3 spawnPosition = new Vector3(Random.Range(-37.0f, -32.5f), vehicles[index].transform.position.y, spawnValues.z);
                         GameObject vehicle = Instantiate(vehicles[index], spawnPosition, Quaternion.identity) as GameObject;
@@ -198,7 +198,7 @@ public class Lane1VehiclesController : MonoBehaviour {
                     GameObject vehicle = Instantiate(vehicles[index2], spawnPosition, Quaternion.Euler(0, 180, 0)) as GameObject;
                     vehicle.transform.parent = gameObject.transform;
 
-                    vehicles[index2].transform.rotation = Quaternion.Euler(0, 0, 0);
+                    vehicles[index2].transform.rotation = Quaternion.identity;
                 }
 
                 if (gameObject.transform.childCount == 0)

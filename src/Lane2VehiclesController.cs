@@ -201,7 +201,7 @@ public class Lane2VehiclesController : MonoBehaviour
                     GameObject temp2 = Instantiate(vehicles[index2], spawnPosition, Quaternion.Euler(0, 180, 0)) as GameObject;
                     temp2.transform.parent = this.gameObject.transform;
 
-                    vehicles[index2].transform.rotation = Quaternion.Euler(0, 0, 0);
+                    vehicles[index2].transform.rotation = Quaternion.identity;
 
                 }
                 if (this.gameObject.transform.childCount == 0)

@@ -114,7 +114,7 @@ public class Lane3VehiclesController : MonoBehaviour {
                             }
                         }
 
-                        vehicles[index].transform.rotation = Quaternion.Euler (0, 0, 0);
+                        vehicles[index].transform.rotation = Quaternion.identity;
 
                         // y comes from the prefab so each model keeps its own height, and z is the
                         // generation point.
@@ -172,7 +172,7 @@ public class Lane3VehiclesController : MonoBehaviour {
 
                         vechileInstantiate.transform.parent = gameObject.transform;
 
-                        vehicles[index2].transform.rotation = Quaternion.Euler (0, 0, 0);
+                        vehicles[index2].transform.rotation = Quaternion.identity;
                     }
                 }
 

@@ -92,7 +92,7 @@ public class Lane4VehiclesController : MonoBehaviour {
                             }
                         }
 
-                        vehicles[index].transform.rotation = Quaternion.Euler (0f, 0f, 0f);
+                        vehicles[index].transform.rotation = Quaternion.identity;
 
                         Vector3 spawnPosition = new Vector3 (Random.Range (32.8f, 37f), vehicles[index].transform.position.y, spawnValues.z);
 
@@ -157,7 +157,7 @@ public class Lane4VehiclesController : MonoBehaviour {
 
                     vechileInstantiate.transform.parent = gameObject.transform;
 
-                    vehicles[index2].transform.rotation = Quaternion.Euler (0, 0, 0);
+                    vehicles[index2].transform.rotation = Quaternion.identity;
                 }
 
                 if (gameObject.transform.childCount == 0) {

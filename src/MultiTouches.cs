@@ -108,7 +108,7 @@ public class MultiTouches: MonoBehaviour
             if (touchTimeDuration == 0)
             {
                 isRoadEndsHere = false;
-                Quaternion target = Quaternion.Euler(0, 0, 0);
+                Quaternion target = Quaternion.identity;
                     // Recentering uses half the rotation speed, so the return to straight is
                     // slower than the turn into a steer.
                     transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * (rotation_speed / 2));
@@ -117,7 +117,7 @@ public class MultiTouches: MonoBehaviour
                     // two Slerps don't fight over the same rotation.
                     if (!MyCarController.isGearUpNow)
                     {
-                        Quaternion target2 = Quaternion.Euler(0, 0, 0);
+                        Quaternion target2 = Quaternion.identity;
                         upperPartOfMyCar.transform.localRotation = Quaternion.Slerp(upperPartOfMyCar.transform.localRotation, target2,
                                                                                             Time.deltaTime * rotation_speed / 2);
                     }
@@ -303,7 +303,7 @@ public class MultiTouches: MonoBehaviour
                     gobj.GetComponent<AudioSource>().Stop();
                 }
 
-                target = Quaternion.Euler(0, 0, 0);
+                target = Quaternion.identity;
                 transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * rotation_speed);
                 target2 = Quaternion.Euler(3 * MyCarController.current_speed / third_gear_speed_limit, upperPartOfMyCar.transform.localEulerAngles.y, 0);
                 upperPartOfMyCar.transform.localRotation = Quaternion.Slerp(upperPartOfMyCar.transform.localRotation, target2,
@@ -380,7 +380,7 @@ public class MultiTouches: MonoBehaviour
                 }                      
 
                 ShakeCamera.isEndShaking = false; isRoadEndsHere = true;
-                target = Quaternion.Euler(0, 0, 0);
+                target = Quaternion.identity;
                 transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * rotation_speed);
                 target2 = Quaternion.Euler(3 * MyCarController.current_speed / third_gear_speed_limit, upperPartOfMyCar.transform.localEulerAngles.y, 0);
                 upperPartOfMyCar.transform.localRotation = Quaternion.Slerp(upperPartOfMyCar.transform.localRotation, target2, Time.deltaTime * rotation_speed);
@@ -445,7 +445,7 @@ public class MultiTouches: MonoBehaviour
                 }
 
                 ShakeCamera.isEndShaking = false; isRoadEndsHere = true;
-                target = Quaternion.Euler(0, 0, 0);
+                target = Quaternion.identity;
                 transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * rotation_speed);
                 target2 = Quaternion.Euler(3 * MyCarController.current_speed / third_gear_speed_limit, upperPartOfMyCar.transform.localEulerAngles.y, 0);
                 upperPartOfMyCar.transform.localRotation = Quaternion.Slerp(upperPartOfMyCar.transform.localRotation, target2,
@@ -460,7 +460,7 @@ public class MultiTouches: MonoBehaviour
         // A failed time-trial level stops the car's sideways motion.
         if ((GameController.isLevelFailed && GameController.isTimeTrial) && (myCarRigidBody.velocity != Vector3.zero))
         {
-            myCarRigidBody.velocity = new Vector3(0, 0, 0);
+            myCarRigidBody.velocity = Vector3.zero;
         }
 
         // After steering stops, timeSinceUpped grows each step and is used as the Lerp fraction,

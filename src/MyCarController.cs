@@ -54,7 +54,7 @@ public class MyCarController : MonoBehaviour
         {
             if (child.transform.tag == "Wheel")
             {
-                child.transform.localEulerAngles = new Vector3(0, 0, 0);
+                child.transform.localEulerAngles = Vector3.zero;
             }
 
             if (child.transform.tag == "MyCarTop")

@@ -39,7 +39,7 @@ public class SlpashScript : MonoBehaviour {
             // Alpha follows fader, 0 to 1. The tint is white, so the image keeps its own colours.
             GUI.color = new Color(1,1,1,fader);
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), splash);
-            GUI.color = new Color(1,1,1,1);
+            GUI.color = Color.white;
         }
     }
 	

@@ -26,7 +26,7 @@ public class VehicleController : MonoBehaviour {
 	private int count_collisions;
 	private float collision_stay_duration;
 	
-	private Vector3 velocity = new Vector3(0.0f, 0.0f, 0.0f);
+	private Vector3 velocity = Vector3.zero;
 	private bool canIndicate;
 	
 	private int dir;
