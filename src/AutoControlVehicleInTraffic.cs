@@ -34,7 +34,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
 
     Light backLeftIndicator, backRightIndicator, frontLeftIndicator;
 
-    float dist_horrizontal, dist_diagonal, distBack;
+    float dist_horizontal, dist_diagonal, distBack;
 
     Collider boxCollider;
     VehicleController vehicleControllerScript;
@@ -47,7 +47,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
     GameObject rayLeftFrontPos, rayLeftBackPos, rayLeftPos, rayLeft1Pos;
     GameObject rayRightFrontPos, rayRightBackPos, rayRightPos, rayRight1Pos;
     Ray ray, ray2, ray3, rayBack;
-    Transform []wheelTranfform;
+    Transform []wheelTransforms;
     public bool isChangeSpeed;
 
     float refVelocity;
@@ -70,7 +70,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
         boxCollider = GetComponent<Collider>();
         // The side rays reach the collider width plus 4. For a car 2 wide that is 6, so the "too
         // close" test at one sixth of it is 1.
-        dist_horrizontal = boxCollider.bounds.size.x + 4f;
+        dist_horizontal = boxCollider.bounds.size.x + 4f;
         // The diagonal rays reach the collider length plus 2.
         dist_diagonal = boxCollider.bounds.size.z + 2f;
 
@@ -152,15 +152,15 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
         // the origins.
         CreateRay();
 
-        // This holds at most 20 wheel children. Unused slots stay null, and rorateWheels skips
+        // This holds at most 20 wheel children. Unused slots stay null, and RotateWheels skips
         // them.
-        wheelTranfform = new Transform[20];
+        wheelTransforms = new Transform[20];
         int j = 0;
         foreach (Transform child in transform)  
         {
             if (child.transform.tag == "Wheel")
             {
-                wheelTranfform[j] = child.transform;
+                wheelTransforms[j] = child.transform;
                 j++;
             }
         }    
@@ -250,23 +250,23 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                     }
                 }
             }  
-            else if (Physics.Raycast(rayLeft, out hit1, dist_horrizontal) && (hit1.transform.tag == "Vehicle" || hit1.transform.tag == "PlayerCar"))
+            else if (Physics.Raycast(rayLeft, out hit1, dist_horizontal) && (hit1.transform.tag == "Vehicle" || hit1.transform.tag == "PlayerCar"))
             {
                 if (hit1.transform.tag == "Vehicle")
                 {
                     // A vehicle alongside, closer than one sixth of the side ray length, cancels a
                     // left move.
-                    if (hit1.distance < dist_horrizontal / 6f)
+                    if (hit1.distance < dist_horizontal / 6f)
                     {
                         isTurnToLeft = false;
                     }
                 }
             } 
-            else if (Physics.Raycast(rayLeft1, out hit1, dist_horrizontal) && (hit1.transform.tag == "Vehicle" || hit1.transform.tag == "PlayerCar"))
+            else if (Physics.Raycast(rayLeft1, out hit1, dist_horizontal) && (hit1.transform.tag == "Vehicle" || hit1.transform.tag == "PlayerCar"))
             {
                 if (hit1.transform.tag == "Vehicle")
                 {
-                    if (hit1.distance < dist_horrizontal / 6f)
+                    if (hit1.distance < dist_horizontal / 6f)
                     {
                         isTurnToLeft = false;
                     }
@@ -279,7 +279,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
             // A second pass checks for a vehicle directly beside the car in an adjacent lane.
             // While turning is allowed, such a vehicle cancels the left move even if the chain
             // above started it.
-            if (Physics.Raycast(rayLeft, out hit1, dist_horrizontal) && hit1.transform.tag == "Vehicle")
+            if (Physics.Raycast(rayLeft, out hit1, dist_horizontal) && hit1.transform.tag == "Vehicle")
             {
                 if (canTurn)
                 {
@@ -289,7 +289,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                     }
                 }
             }
-            else if (Physics.Raycast(rayLeft1, out hit1, dist_horrizontal) && hit1.transform.tag == "Vehicle")
+            else if (Physics.Raycast(rayLeft1, out hit1, dist_horizontal) && hit1.transform.tag == "Vehicle")
             {
                 if (canTurn)
                 {
@@ -340,21 +340,21 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                         }
                     }
                 }  
-                else if (Physics.Raycast(rayRight, out hit1, dist_horrizontal) && (hit1.transform.tag == "Vehicle" || hit1.transform.tag == "PlayerCar"))
+                else if (Physics.Raycast(rayRight, out hit1, dist_horizontal) && (hit1.transform.tag == "Vehicle" || hit1.transform.tag == "PlayerCar"))
                 {
                     if (hit1.transform.tag == "Vehicle")
                     {
-                        if (hit1.distance < dist_horrizontal / 6)
+                        if (hit1.distance < dist_horizontal / 6)
                         {
                             isTurnToRight = false;
                         }
                     }
                 } 
-                else if (Physics.Raycast(rayRight1, out hit1, dist_horrizontal) && (hit1.transform.tag == "Vehicle" || hit1.transform.tag == "PlayerCar"))
+                else if (Physics.Raycast(rayRight1, out hit1, dist_horizontal) && (hit1.transform.tag == "Vehicle" || hit1.transform.tag == "PlayerCar"))
                 {
                     if (hit1.transform.tag == "Vehicle")
                     {
-                        if (hit1.distance < dist_horrizontal / 6)
+                        if (hit1.distance < dist_horizontal / 6)
                         {
                             isTurnToRight = false;
                         }
@@ -364,7 +364,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                 {
                     isTurnToRight = true;
                 }
-                if (Physics.Raycast(rayRight, out hit1, dist_horrizontal) && hit1.transform.tag == "Vehicle")
+                if (Physics.Raycast(rayRight, out hit1, dist_horizontal) && hit1.transform.tag == "Vehicle")
                 {
                     if (canTurn)
                     {
@@ -374,7 +374,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                         }
                     }
                 }
-                else if (Physics.Raycast(rayRight1, out hit1, dist_horrizontal) && hit1.transform.tag == "Vehicle")
+                else if (Physics.Raycast(rayRight1, out hit1, dist_horizontal) && hit1.transform.tag == "Vehicle")
                 {
                     if (canTurn)
                     {
@@ -529,10 +529,10 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
             // Each call toggles the active indicator, so it blinks once every two frames.
             IndicatorLights();
 
-            // rorate wheels
+            // rotate wheels
             if (!GameController.isPaused)
             {
-                rorateWheels();
+                RotateWheels();
             }
 
             // The diagonal rays here reach dist + 2, and the front rays reach dist_diagonal.
@@ -638,7 +638,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
     /// neighbour's flag so only one of the two is marked. A flagged car inside a generation zone
     /// destroys itself.
     /// </summary>
-    void SlowsAdjacentVehicle(Ray rayLeftFront, Ray rayLeftBack, Ray rayLeft, Ray rayLeft1, Ray rayRightFront, Ray rayRightBack, Ray rayRight, Ray rayRight1, RaycastHit hit1, float dist_diagonal, float dist_horrizontal)
+    void SlowsAdjacentVehicle(Ray rayLeftFront, Ray rayLeftBack, Ray rayLeft, Ray rayLeft1, Ray rayRightFront, Ray rayRightBack, Ray rayRight, Ray rayRight1, RaycastHit hit1, float dist_diagonal, float dist_horizontal)
     {
         isChangeSpeed = false;
         // The left and right chains are separate, so one hit per side can set the flag.
@@ -658,7 +658,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                 hit1.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isChangeSpeed = false;
             }
         }
-        else if (Physics.Raycast(rayLeft, out hit1, dist_horrizontal) && hit1.transform.tag == "Vehicle")
+        else if (Physics.Raycast(rayLeft, out hit1, dist_horizontal) && hit1.transform.tag == "Vehicle")
         {
             if (hit1.transform.gameObject.GetComponent<VehicleController>().vehicle_speed == vehicleControllerScript.vehicle_speed)
             {
@@ -666,7 +666,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                 hit1.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isChangeSpeed = false;
             }
         }
-        else if (Physics.Raycast(rayLeft1, out hit1, dist_horrizontal) && hit1.transform.tag == "Vehicle")
+        else if (Physics.Raycast(rayLeft1, out hit1, dist_horizontal) && hit1.transform.tag == "Vehicle")
         {
             if (hit1.transform.gameObject.GetComponent<VehicleController>().vehicle_speed == vehicleControllerScript.vehicle_speed)
             {
@@ -690,7 +690,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                 hit1.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isChangeSpeed = false;
             }
         }
-        else if (Physics.Raycast(rayRight, out hit1, dist_horrizontal) && hit1.transform.tag == "Vehicle")
+        else if (Physics.Raycast(rayRight, out hit1, dist_horizontal) && hit1.transform.tag == "Vehicle")
         {
             if (hit1.transform.gameObject.GetComponent<VehicleController>().vehicle_speed == vehicleControllerScript.vehicle_speed)
             {
@@ -698,7 +698,7 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
                 hit1.transform.gameObject.GetComponent<AutoControlVehicleInTraffic>().isChangeSpeed = false;
             }
         }
-        else if (Physics.Raycast(rayRight1, out hit1, dist_horrizontal) && hit1.transform.tag == "Vehicle")
+        else if (Physics.Raycast(rayRight1, out hit1, dist_horizontal) && hit1.transform.tag == "Vehicle")
         {
             if (hit1.transform.gameObject.GetComponent<VehicleController>().vehicle_speed == vehicleControllerScript.vehicle_speed)
             {
@@ -803,9 +803,9 @@ public class AutoControlVehicleInTraffic : MonoBehaviour
     /// Wheels spin about their local x axis by speed times 8 degrees per frame, so the spin rate
     /// follows the frame rate.
     /// </summary>
-    void rorateWheels()
+    void RotateWheels()
     {
-        foreach (Transform child in wheelTranfform)  
+        foreach (Transform child in wheelTransforms)  
         {
             if (child != null)
             {

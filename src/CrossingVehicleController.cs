@@ -41,19 +41,19 @@ public class CrossingVehicleController : MonoBehaviour
             point2 = point;
             point.x = 0;
             point2.x = 0;
-            float t1, t2, t3;
+            float playerSpeed, playerDistance, sideDistance;
             // The meeting point sits three collider widths ahead of the parent along z, giving the
             // player a margin before reaching the crossing.
             point.z = transform.parent.position.z + boxColliderBoundSizeX*3f;
-            t1 = MyCarController.current_speed;
-            t2 = Vector3.Distance(MyCarController.currentCarPosition, point);
-            t3 = Vector3.Distance(transform.position, point2);
+            playerSpeed = MyCarController.current_speed;
+            playerDistance = Vector3.Distance(MyCarController.currentCarPosition, point);
+            sideDistance = Vector3.Distance(transform.position, point2);
             // Time for the player to reach that point at the current speed; when current_speed is
             // zero this divides by zero and step becomes zero or NaN.
-            float timeToPoint = t2 / t1;
+            float timeToPoint = playerDistance / playerSpeed;
             // Step is the lateral distance over that time. Example: player 40 units away at 20 per
             // frame gives 2 frames, so a car 6 units to the side moves 3 per frame.
-            float step = t3 / timeToPoint;
+            float step = sideDistance / timeToPoint;
             // The car moves only while it is more than one collider width from the centre,
             // approaching from whichever side it started on.
             if (transform.position.x > boxColliderBoundSizeX && isStopCrossingVehicle == false)

@@ -142,8 +142,8 @@ public class Lane2VehiclesController : MonoBehaviour
                         // from the generation point.
                         Vector3 spawnPosition = new Vector3(Random.Range(-16.5f, -11f), vehicles[index].transform.position.y, spawnValues.z);
 
-                        GameObject temp2 = Instantiate(vehicles[index], spawnPosition, Quaternion.identity) as GameObject;
-                        temp2.transform.parent = this.gameObject.transform;
+                        GameObject vehicle = Instantiate(vehicles[index], spawnPosition, Quaternion.identity) as GameObject;
+                        vehicle.transform.parent = this.gameObject.transform;
 
                         if (index == vehicles.Length - 1 || index == vehicles.Length - 2)
                         {
@@ -198,8 +198,8 @@ public class Lane2VehiclesController : MonoBehaviour
 
                     Vector3 spawnPosition = new Vector3(Random.Range(-16.5f, -11f), vehicles[index2].transform.position.y, spawnValues.z);
 
-                    GameObject temp2 = Instantiate(vehicles[index2], spawnPosition, Quaternion.Euler(0, 180, 0)) as GameObject;
-                    temp2.transform.parent = this.gameObject.transform;
+                    GameObject vehicle = Instantiate(vehicles[index2], spawnPosition, Quaternion.Euler(0, 180, 0)) as GameObject;
+                    vehicle.transform.parent = this.gameObject.transform;
 
                     vehicles[index2].transform.rotation = Quaternion.identity;
 

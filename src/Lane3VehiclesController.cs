@@ -120,9 +120,9 @@ public class Lane3VehiclesController : MonoBehaviour {
                         // generation point.
                         Vector3 spawnPosition = new Vector3 (Random.Range (11f, 16.4f), vehicles[index].transform.position.y, spawnValues.z);
 
-                        GameObject vechileInstantiate = Instantiate (vehicles[index], spawnPosition, Quaternion.identity) as GameObject;
+                        GameObject vehicle = Instantiate (vehicles[index], spawnPosition, Quaternion.identity) as GameObject;
 
-                        vechileInstantiate.transform.parent = gameObject.transform;
+                        vehicle.transform.parent = gameObject.transform;
 
                         // Reset on the prefab every time, so later clones of these two models stay
                         // straight unless a new request arrives.
@@ -168,9 +168,9 @@ public class Lane3VehiclesController : MonoBehaviour {
 
                         Vector3 spawnPosition = new Vector3 (Random.Range (11f, 16.4f), vehicles[index2].transform.position.y, spawnValues.z);
 
-                        GameObject vechileInstantiate = Instantiate (vehicles[index2], spawnPosition, Quaternion.Euler (0, 180, 0)) as GameObject;
+                        GameObject vehicle = Instantiate (vehicles[index2], spawnPosition, Quaternion.Euler (0, 180, 0)) as GameObject;
 
-                        vechileInstantiate.transform.parent = gameObject.transform;
+                        vehicle.transform.parent = gameObject.transform;
 
                         vehicles[index2].transform.rotation = Quaternion.identity;
                     }

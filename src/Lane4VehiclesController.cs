@@ -96,9 +96,9 @@ public class Lane4VehiclesController : MonoBehaviour {
 
                         Vector3 spawnPosition = new Vector3 (Random.Range (32.8f, 37f), vehicles[index].transform.position.y, spawnValues.z);
 
-                        GameObject vechileInstantiate = Instantiate (vehicles[index], spawnPosition, Quaternion.identity) as GameObject;
+                        GameObject vehicle = Instantiate (vehicles[index], spawnPosition, Quaternion.identity) as GameObject;
 
-                        vechileInstantiate.transform.parent = gameObject.transform;
+                        vehicle.transform.parent = gameObject.transform;
 
                         if (index == vehicles.Length - 1 || index == vehicles.Length - 2) {
                             vehicles[index].transform.GetComponent<AutoControlVehicleInTraffic>().canTurn = false ;
@@ -153,9 +153,9 @@ public class Lane4VehiclesController : MonoBehaviour {
 
                     Vector3 spawnPosition = new Vector3 (Random.Range (32.8f, 37f), vehicles[index2].transform.position.y, spawnValues.z);
 
-                    GameObject vechileInstantiate = Instantiate (vehicles[index2], spawnPosition, Quaternion.Euler (0, 180, 0)) as GameObject;
+                    GameObject vehicle = Instantiate (vehicles[index2], spawnPosition, Quaternion.Euler (0, 180, 0)) as GameObject;
 
-                    vechileInstantiate.transform.parent = gameObject.transform;
+                    vehicle.transform.parent = gameObject.transform;
 
                     vehicles[index2].transform.rotation = Quaternion.identity;
                 }

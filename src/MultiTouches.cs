@@ -26,7 +26,7 @@ public class MultiTouches: MonoBehaviour
     private Rigidbody myCarRigidBody;
     //used to rotate car upper part
     private GameObject upperPartOfMyCar;
-    private GameObject gobj;
+    private GameObject sideHitSoundObj;
     private Quaternion target;
     private Quaternion target2;
     public static bool isRoadEndsHere;
@@ -43,7 +43,7 @@ public class MultiTouches: MonoBehaviour
                 buttons = GameObject.Find("Buttons");
                 brake = GameObject.Find("Brake");
                 brake2 = GameObject.Find("Brake2");
-                gobj = GameObject.Find("GameObject");
+                sideHitSoundObj = GameObject.Find("GameObject");
             }
 
     void Start()
@@ -277,8 +277,8 @@ public class MultiTouches: MonoBehaviour
             {
                 // Braking pitches the body forward in proportion to speed, up to 12 degrees at
                 // fourth-gear speed; e.g. at half that speed the target pitch is 6 degrees.
-                Quaternion target12 = Quaternion.Euler(12 * MyCarController.current_speed / fourth_gear_speed_limit, upperPartOfMyCar.transform.localEulerAngles.y, 0);
-                upperPartOfMyCar.transform.localRotation = Quaternion.Slerp(upperPartOfMyCar.transform.localRotation, target12,
+                Quaternion brakeTilt = Quaternion.Euler(12 * MyCarController.current_speed / fourth_gear_speed_limit, upperPartOfMyCar.transform.localEulerAngles.y, 0);
+                upperPartOfMyCar.transform.localRotation = Quaternion.Slerp(upperPartOfMyCar.transform.localRotation, brakeTilt,
                                                                                         Time.deltaTime * rotation_speed);
             }
 
@@ -300,7 +300,7 @@ public class MultiTouches: MonoBehaviour
             {
                 if (PlayerPrefs.GetInt("SoundCount") == 0)
                 {
-                    gobj.GetComponent<AudioSource>().Stop();
+                    sideHitSoundObj.GetComponent<AudioSource>().Stop();
                 }
 
                 target = Quaternion.identity;
@@ -371,12 +371,12 @@ public class MultiTouches: MonoBehaviour
             {
                 if (PlayerPrefs.GetInt("SoundCount") == 1)
                 {
-                    if (!gobj.GetComponent<AudioSource>().isPlaying)
-                        gobj.GetComponent<AudioSource>().Play();
+                    if (!sideHitSoundObj.GetComponent<AudioSource>().isPlaying)
+                        sideHitSoundObj.GetComponent<AudioSource>().Play();
                 }
                 else if (PlayerPrefs.GetInt("SoundCount") == 0)
                 {
-                    gobj.GetComponent<AudioSource>().Stop();
+                    sideHitSoundObj.GetComponent<AudioSource>().Stop();
                 }                      
 
                 ShakeCamera.isEndShaking = false; isRoadEndsHere = true;
@@ -436,12 +436,12 @@ public class MultiTouches: MonoBehaviour
             {
                 if (PlayerPrefs.GetInt("SoundCount") == 1)
                 {
-                    if (!gobj.GetComponent<AudioSource>().isPlaying)
-                        gobj.GetComponent<AudioSource>().Play();
+                    if (!sideHitSoundObj.GetComponent<AudioSource>().isPlaying)
+                        sideHitSoundObj.GetComponent<AudioSource>().Play();
                 }
                 else if (PlayerPrefs.GetInt("SoundCount") == 0)
                 {
-                    gobj.GetComponent<AudioSource>().Stop();
+                    sideHitSoundObj.GetComponent<AudioSource>().Stop();
                 }
 
                 ShakeCamera.isEndShaking = false; isRoadEndsHere = true;

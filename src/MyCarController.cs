@@ -24,7 +24,7 @@ public class MyCarController : MonoBehaviour
     public static Vector3 currentCarPosition;//to check further in auto controlled vehicles if it has to make close pass
 
     public float time_duration_of_running;
-    public static float collided_vehicle_speeed;
+    public static float collided_vehicle_speed;
 
     public static float current_speed;
     private float zVelocity, zVelocity2;
@@ -47,7 +47,7 @@ public class MyCarController : MonoBehaviour
         isInstantiateCrossing = true;
         speed_kmph = 0;
         current_speed = 0;
-        collided_vehicle_speeed = 0;
+        collided_vehicle_speed = 0;
         rigidBody = GetComponent<Rigidbody>();
 
         foreach (Transform child in transform)
@@ -67,12 +67,12 @@ public class MyCarController : MonoBehaviour
         second_gear_speed_limit2 = second_gear_speed_limit;
         fourth_gear_speed_limit2 = fourth_gear_speed_limit;
         audioSrc = GetComponent<AudioSource>();
-        gmObj = GameObject.Find("GameObject");
+        sideHitSoundObj = GameObject.Find("GameObject");
         plane=GameObject.Find("Plane");
         plane2=GameObject.Find("Plane2");
         leftRay = new Ray(plane.transform.position, -transform.right);
         rightRay = new Ray(plane2.transform.position, transform.right);
-        rr = new Ray(transform.position, transform.TransformDirection(Vector3.forward));
+        forwardRay = new Ray(transform.position, transform.TransformDirection(Vector3.forward));
         hit= new RaycastHit();
     }
     void Awake() { 
@@ -108,7 +108,7 @@ public class MyCarController : MonoBehaviour
                 // While destroyed, physics can't move or rotate the car; it is instead slid back
                 // along z by the colliding vehicle's speed each frame.
                 rigidBody.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePosition;
-                transform.position -= new Vector3(0, 0, collided_vehicle_speeed);
+                transform.position -= new Vector3(0, 0, collided_vehicle_speed);
                 isBrakePressed = false;
             }
             else
@@ -297,7 +297,7 @@ public class MyCarController : MonoBehaviour
                 }
             }
 
-            rorateWheels();
+            RotateWheels();
             Indicator();
             // Needs one gear flag to be set; then GearUp tilts the body back for 0.3 s.
             if (isGearUpNow)
@@ -325,11 +325,11 @@ public class MyCarController : MonoBehaviour
     public static bool areYouOnWrongSide;
     public static bool isClosePassing;
 
-    private GameObject upperPartOfMyCar, gmObj;
+    private GameObject upperPartOfMyCar, sideHitSoundObj;
     private AudioSource audioSrc;
     public GameObject plane, plane2;
-    Ray rr;
-    private Quaternion target3;
+    Ray forwardRay;
+    private Quaternion gearUpTilt;
     /// <summary>
     /// Pitches the upper body back by 3 degrees for a shift, then clears isGearUpNow after 0.3 s of
     /// accumulated frame time.
@@ -337,8 +337,8 @@ public class MyCarController : MonoBehaviour
     private void GearUp()
     {
 
-        target3 = Quaternion.Euler(-3, upperPartOfMyCar.transform.localEulerAngles.y, 0);
-        upperPartOfMyCar.transform.localRotation = Quaternion.Slerp(upperPartOfMyCar.transform.localRotation, target3,
+        gearUpTilt = Quaternion.Euler(-3, upperPartOfMyCar.transform.localEulerAngles.y, 0);
+        upperPartOfMyCar.transform.localRotation = Quaternion.Slerp(upperPartOfMyCar.transform.localRotation, gearUpTilt,
                                                                     Time.deltaTime * 5f);
         if (WaitForSeconds2(0.3f))
         {
@@ -358,11 +358,11 @@ public class MyCarController : MonoBehaviour
             if (PlayerPrefs.GetInt("SoundCount") == 1)
             {
 
-                gmObj.GetComponent<AudioSource>().Play();
+                sideHitSoundObj.GetComponent<AudioSource>().Play();
             }
             else if (PlayerPrefs.GetInt("SoundCount") == 0)
             {
-                gmObj.GetComponent<AudioSource>().Pause();
+                sideHitSoundObj.GetComponent<AudioSource>().Pause();
             }
 
 
@@ -382,7 +382,7 @@ public class MyCarController : MonoBehaviour
         }
     }
 
-    private void rorateWheels()
+    private void RotateWheels()
     {
         foreach (Transform child in transform)
         {
@@ -395,15 +395,15 @@ public class MyCarController : MonoBehaviour
         }
     }
 
-    float tt = 0.0f;
+    float brakeLightTime = 0.0f;
 
     //brake or backwards lights
     private void Indicator()
     {
         //if i press brake we see back light coming 
-        if (tt <= 1.0f && isBrakePressed)
+        if (brakeLightTime <= 1.0f && isBrakePressed)
         {
-            tt += Time.deltaTime * 2;
+            brakeLightTime += Time.deltaTime * 2;
             foreach (Transform child in transform)
             {
                 if (child.transform.tag == "Indicator")
@@ -418,11 +418,11 @@ public class MyCarController : MonoBehaviour
         }
         else
         {
-            // On release the lights go to alpha 0 and tt resets so the next press lights them
-            // again.
+            // On release the lights go to alpha 0 and brakeLightTime resets so the next press
+            // lights them again.
             if (!isBrakePressed)
             {
-                tt = 0;
+                brakeLightTime = 0;
 
                 foreach (Transform child in transform)
                 {
@@ -431,7 +431,7 @@ public class MyCarController : MonoBehaviour
                         Color expectedColor = child.GetComponent<Renderer>().material.GetColor("_TintColor");
 
                         expectedColor.a = Mathf.Lerp(0f, 0f,
-                                                     tt);
+                                                     brakeLightTime);
                         child.GetComponent<Renderer>().material.SetColor("_TintColor", expectedColor);
                     }
                 }

@@ -172,11 +172,11 @@ public class ScoreAndDist : MonoBehaviour
 	/// Fractions are cut per term. For example, 2.5 s wrong-side, 10 s high-speed, 1.2 km and a 300
 	/// bonus give 50+210+84+8100 = 8444.
 	/// </summary>
-	int CalculateCash(float wrongSideDuration, float highSpeedDuration, float totalDistacne, float closePasses)
+	int CalculateCash(float wrongSideDuration, float highSpeedDuration, float totalDistance, float closePasses)
 	{
         int wrongSideCash = (int)(wrongSideDuration* 20);
         int highSpeedCash = (int)(highSpeedDuration* 21);
-        int totalDistanceCash = (int)(totalDistacne * 70);
+        int totalDistanceCash = (int)(totalDistance * 70);
         int closePassesCash = (int)(closePasses * 27);
         return  wrongSideCash + highSpeedCash + totalDistanceCash + closePassesCash;
 	}

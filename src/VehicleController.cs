@@ -30,7 +30,7 @@ public class VehicleController : MonoBehaviour {
 	private bool canIndicate;
 	
 	private int dir;
-	private float current_vehicle_positon_X;
+	private float current_vehicle_position_X;
 	private float desired_vehicle_position_X;
 	private bool isRotated;
 	public bool isCrossingVehicle;
@@ -41,7 +41,7 @@ public class VehicleController : MonoBehaviour {
 	private AutoControlVehicleInTraffic autoVehicleControllerScript;
 
 	private float t;
-	private float tt;
+	private float indicatorTime;
 	private float zVelocity;
 
 	// Use this for initialization
@@ -205,7 +205,7 @@ public class VehicleController : MonoBehaviour {
 		{
  			leftIndicator.SetActive(false);
  			rightIndicator.SetActive(false);
- 			tt = 0.0f;
+ 			indicatorTime = 0.0f;
  		}
 
 		// code that destroyed a vehicle that collided with player car from back
@@ -222,9 +222,9 @@ public class VehicleController : MonoBehaviour {
 	{
 		// Toggles once per frame, so the blink rate follows the frame rate. A side hit flashes
 		// only that side; otherwise both stay on.
-		if (tt <= 1f)
+		if (indicatorTime <= 1f)
 		{
-			tt+=Time.deltaTime * 2.0f;
+			indicatorTime+=Time.deltaTime * 2.0f;
 			if (leftIndicator && isCarCollidedWithLeft)
 			{
 				leftIndicator.SetActive(!leftIndicator.activeInHierarchy);
@@ -255,7 +255,7 @@ public class VehicleController : MonoBehaviour {
 
 		if (!isCarCollidedWithLeft && !isCarCollidedWithRight)
 		{
-			HitPalyerCarOnBack (collisionInfo);
+			HitPlayerCarOnBack (collisionInfo);
 		}
 
 		if(count_collisions == 1)
@@ -280,14 +280,14 @@ public class VehicleController : MonoBehaviour {
 					
 					if(isRotated || isCrossingVehicle)
 					{
-						MyCarController.collided_vehicle_speeed = vehicle_speed/2 + MyCarController.current_speed;
+						MyCarController.collided_vehicle_speed = vehicle_speed/2 + MyCarController.current_speed;
 					}
 					
 					// Runs after the branch above for a crossing vehicle that is not rotated.
 					// Example: player 5, vehicle 2 gives 3.
 					if(!isRotated)
 					{
-						MyCarController.collided_vehicle_speeed = MyCarController.current_speed - vehicle_speed;
+						MyCarController.collided_vehicle_speed = MyCarController.current_speed - vehicle_speed;
 					}
 				}
 			}
@@ -390,7 +390,7 @@ public class VehicleController : MonoBehaviour {
 	}
 	
 	// for faith bounce logic (same direction vehicles)
-	private void HitPalyerCarOnBack(Collision collision)
+	private void HitPlayerCarOnBack(Collision collision)
 	{
 		if(gameObject != null
 		&& collision.contacts.Length > 0
